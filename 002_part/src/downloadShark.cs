@@ -13,6 +13,8 @@ public class downloadShark : MonoBehaviour {
 	public Transform currentSharkObject;
 	public Transform nothingObj;
 	private Transform newSharkObj;
+	//told the seconds each download took
+	public GameObject loadingObject;
 
 	//info to pass to guiInfo
 	string title; string subtitle;
@@ -76,6 +78,7 @@ public class downloadShark : MonoBehaviour {
 	/// Waits for the download, then places the bundle's main asset at the origin as a Transform.
 	/// </summary>
 	IEnumerator StartDownload(string url) {
+		float startTime = Time.time;
 		WWW down = new WWW(url);
 		yield return down;
 			
@@ -83,6 +86,7 @@ public class downloadShark : MonoBehaviour {
 		print(theObject.name);
 
 		applyChangesDownload(theObject);
+		loadingObject.SendMessage("modelLoaded", Time.time - startTime);
 	}
 
 	void changeObject(string dT, string dO) {
