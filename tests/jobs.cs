@@ -26,6 +26,8 @@ public class jobs {
 
 	static GameObject find (string name) => Host.scene.Find(g => g.name == name);
 
+	const string model = "http://models.example/sharks/char.unity3d";
+
 	static Material material (string name) => find(name).transform.renderer.material;
 
 	static bool shows (string text) => Host.gui.Exists(c => c.text == text);
@@ -45,14 +47,21 @@ public class jobs {
 	[Fact]
 	public void bundle_viewer_shows_sharks_the_buoy_and_its_messages () {
 		start("bundle");
-		run(1);
+		run(2);
 		Transform shark = find("Shark_Prefab").transform;
 		Assert.Equal("sharks", shark.parent.name);
 		Assert.Equal(2, shark.localScale.x);
 		Assert.Equal(new[] { "swim", "bite" }, shark.GetChild(0).animation.playing);
 
-		Host.Key("c");
+		// a second choice while the first still downloads: only the second is shown
+		Host.Key("2");
+		run(1);
+		Host.Key("3");
 		run(3);
+		Assert.Equal("ScarGirl", Host.scene.Single(g => g.name == "Shark_Prefab").transform.GetChild(0).name);
+
+		Host.Key("c");
+		run(4);
 		Component[] parts = find("Buoy_Prefab").GetComponentsInChildren(typeof(Transform));
 		Assert.Equal(4, parts.Length);
 		Assert.All(parts, p => Assert.Equal(11, p.gameObject.layer));
@@ -62,7 +71,7 @@ public class jobs {
 		near(Quaternion.Euler(0,110,0), find("pivot").transform.rotation);
 
 		Host.Key("2");
-		run(3);
+		run(4);
 		near(Quaternion.Euler(10,110,-8), find("pivot").transform.rotation);
 		Assert.False(find("water").active);
 		Assert.Null(find("Buoy_Prefab"));
@@ -75,6 +84,13 @@ public class jobs {
 		Host.Reachability(iPhoneNetworkReachability.NotReachable);
 		Host.Key("1");
 		run(2);
+		Assert.True(shows("No internet connection"));
+
+		// a failed download shows the placeholder
+		Host.Reachability(iPhoneNetworkReachability.ReachableViaWiFiNetwork);
+		PlayerPrefs.SetString("displayObject", "https://files.example/bundles/Missing.assetBundle");
+		run(2);
+		Assert.Equal("nothing", find("sharks").transform.GetChild(1).name);
 		Assert.True(shows("No internet connection"));
 	}
 
@@ -93,18 +109,56 @@ public class jobs {
 		Assert.NotNull(find("nothing"));
 		Assert.True(shows("No model currently available"));
 		Assert.False(shows("point"));
+
+		// a key while a web model downloads: the key's shark stays
+		PlayerPrefs.SetString("displayObject", model);
+		Host.Key("3");
+		run(3);
+		Assert.NotNull(find("Scargirl"));
+		Assert.Null(find("SharkModel"));
+		Assert.True(shows("Scargirl"));
+
+		// a web model, again after a built-in one, then one that fails
+		for (int i = 0; i < 2; i++) {
+			PlayerPrefs.SetString("displayObject", model);
+			run(2);
+			Assert.Equal("sharks", find("SharkModel").transform.parent.name);
+			Host.Key("1");
+			run(2);
+			Assert.Null(find("SharkModel"));
+		}
+		PlayerPrefs.SetString("displayObject", "http://models.example/sharks/missing.unity3d");
+		run(2);
+		Assert.Null(find("NedCarver"));
+		Assert.True(shows("No model currently available"));
 	}
 
 	[Fact]
 	public void downloaded_shark_replaces_the_loading_image () {
 		start("download");
+		// a key while the first model downloads: no model comes
+		Host.Key("5");
 		run(2);
-		Transform model = find("SharkModel").transform;
-		Assert.Equal("sharks", model.parent.name);
-		Assert.Equal(2, model.localScale.x);
+		Assert.Null(find("SharkModel"));
+		Assert.True(shows("No model currently available"));
+
+		// the same model twice
+		for (int i = 0; i < 2; i++) {
+			PlayerPrefs.SetString("displayObject", model);
+			run(2);
+			Transform shark = find("SharkModel").transform;
+			Assert.Equal("sharks", shark.parent.name);
+			Assert.Equal(2, shark.localScale.x);
+			Host.Key("1");
+			run(2);
+		}
 		GameObject loading = find("loading");
 		Assert.False(loading.GetComponent<GUITexture>().enabled);
 		Assert.Matches(@"^Model loaded in: [0-9.E-]+ seconds\.$", loading.GetComponent<GUIText>().text);
+
+		PlayerPrefs.SetString("displayObject", "http://models.example/sharks/missing.unity3d");
+		run(2);
+		Assert.True(shows("No model currently available"));
 	}
 
 	[Fact]

@@ -47,6 +47,11 @@ public class assetBundleInstantiate : MonoBehaviour
 			// Cleared only after the download finishes, so OnGUI keeps cycling the loading images
 			// for the whole wait.
 			loading = false;
+			//a failed download shows nothing
+			if (www.assetBundle == null) {
+				showNothing();
+				yield break;
+			}
 				
 			//instantiate after load completes
 			GameObject theObject = null;
@@ -100,6 +105,10 @@ public class assetBundleInstantiate : MonoBehaviour
 			WWW www = WWW.LoadFromCacheOrDownload (url,10);
 			yield return www;
 			loading = false;
+			if (www.assetBundle == null) {
+				showNothing();
+				yield break;
+			}
 			
 			//instantiate after load completes
 			GameObject theObject = null;
@@ -178,6 +187,10 @@ public class assetBundleInstantiate : MonoBehaviour
 			WWW www = WWW.LoadFromCacheOrDownload (url,10);
 			yield return www;
 			loading = false;
+			if (www.assetBundle == null) {
+				showNothing();
+				yield break;
+			}
 				
 			//instantiate after load completes
 			GameObject theObject = null;
@@ -229,6 +242,8 @@ public class assetBundleInstantiate : MonoBehaviour
 	public virtual void changeObject (string newType, string newObject)
 	{
 		loadingTimer = 0;
+		//a download still on its way is for the old setting: drop it
+		StopAllCoroutines();
 		
 		//if there is an asset bundle needing to be unloaded, unload first		
 		if(currentBundle!=null){
@@ -242,8 +257,10 @@ public class assetBundleInstantiate : MonoBehaviour
 		currentDisplayObject = newObject;
 		
 		// currentSharkObj must already be set here, since Awake's first call and every later call
-		// destroy it; the placeholder or the previous model always fills it.
-		Destroy (currentSharkObj.gameObject, 0f);
+		// destroy it; the placeholder or the previous model fills it, unless it was destroyed
+		// while a download was on its way.
+		if (currentSharkObj)
+			Destroy (currentSharkObj.gameObject, 0f);
 		
 		// Only settings starting with "http" are downloaded; anything else, including an empty
 		// string, shows the placeholder and the "No model currently available" message.

@@ -82,7 +82,17 @@ public class downloadShark : MonoBehaviour {
 		WWW down = new WWW(url);
 		yield return down;
 			
-		Transform theObject = Instantiate(down.assetBundle.mainAsset,new Vector3(0,0,0),Quaternion.identity)as Transform;
+		// a prefab's main asset is a GameObject; a failed download has no bundle
+		AssetBundle bundle = down.assetBundle;
+		Object made = bundle ? Instantiate(bundle.mainAsset,new Vector3(0,0,0),Quaternion.identity) : null;
+		Transform theObject = made is GameObject ? ((GameObject)made).transform : made as Transform;
+		//the made object stays, the bundle and download are freed
+		if (bundle) bundle.Unload(false);
+		down.Dispose();
+		if (!theObject) {
+			canDisplay = false;
+			yield break;
+		}
 		print(theObject.name);
 
 		applyChangesDownload(theObject);
@@ -90,6 +100,8 @@ public class downloadShark : MonoBehaviour {
 	}
 
 	void changeObject(string dT, string dO) {
+		//a download still on its way is for the old setting: drop it
+		StopAllCoroutines();
 		currentDisplayType = dT; 
 		currentDisplayObject = dO;
 

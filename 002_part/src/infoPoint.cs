@@ -57,7 +57,8 @@ public class infoPoint : MonoBehaviour {
 			boxRect = new Rect(canvasPos.x-150, Screen.height-canvasPos.y-100, 300, windowHeight);
 		}
 
-		if(Input.touchCount == 1 && infoPointToggle.on) {
+		//activate turns the toggle off, so an active point still takes the touch that closes it
+		if(Input.touchCount == 1 && (infoPointToggle.on || active_)) {
 			// Each touch acts once, since pressed resets only when there is not exactly one touch.
 			if (!pressed) {
 				pressed = true;

@@ -10,7 +10,7 @@ public class projectorScroll : MonoBehaviour {
 		Vector3 pos = transform.position;
 
 		if (pos.z < loopEndZ) {
-			transform.position = new Vector3(pos.x, pos.y, loopStartZ-(pos.z - loopEndZ));
+			transform.position = new Vector3(pos.x, pos.y, loopStartZ+(pos.z - loopEndZ));
 		}
 
 		pos = transform.position;

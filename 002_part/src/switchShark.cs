@@ -21,14 +21,26 @@ public class switchShark : MonoBehaviour
 	IEnumerator StartDownload(string url) {
 		var down = new WWW (url);
 		yield return down;
-		// mainAsset is cast to Transform, so a bundle whose main asset is not a Transform leaves
-		// theObject null.
-		var theObject = Instantiate(down.assetBundle.mainAsset) as Transform;
+		// a prefab's main asset is a GameObject; a failed download has no bundle
+		var bundle = down.assetBundle;
+		var made = bundle ? Instantiate(bundle.mainAsset) : null;
+		var theObject = made is GameObject ? ((GameObject)made).transform : made as Transform;
+		//the made object stays, the bundle and download are freed
+		if (bundle) bundle.Unload(false);
+		down.Dispose();
+		if (!theObject) {
+			canDisplay = false;
+			newSharkObj = nothingObj;
+			applyChangesBuiltin();
+			yield break;
+		}
 		newSharkObj = theObject;
 		applyChangesDownload();
 	}
 	
 	void changeObject (string dT, string dO) {
+		//a download still on its way is for the old setting: drop it
+		StopAllCoroutines();
 		currentDisplayType = dT;
 		currentDisplayObject = dO;
 		

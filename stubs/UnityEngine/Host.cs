@@ -32,7 +32,7 @@ namespace UnityEngine {
 		// empties the scene and starts building one: what is added wakes at the first frame
 		public static void Reset (int width, int height) {
 			scene.Clear(); gui.Clear(); doomed.Clear(); routines.Clear(); pending.Clear();
-			PlayerPrefs.values.Clear(); WWW.cache.Clear(); Input.axes.Clear(); nextKeys.Clear();
+			PlayerPrefs.values.Clear(); WWW.cache.Clear(); AssetBundle.loaded.Clear(); Input.axes.Clear(); nextKeys.Clear();
 			Input.keys.Clear(); Input.touches = new Touch[0]; fingers = new Vector2[0];
 			click = nextClick = null;
 			Time.time = Time.deltaTime = 0;
@@ -81,7 +81,7 @@ namespace UnityEngine {
 			Each("Update");
 			foreach (var r in routines.ToArray()) {
 				if (!r.owner) routines.Remove(r);
-				else if (r.routine.Current is WWW w ? w.isDone : frame > r.frame) {
+				else if (frame > r.frame && (!(r.routine.Current is WWW w) || w.isDone)) {
 					routines.Remove(r);
 					Step(r.owner, r.routine);
 				}
@@ -130,7 +130,7 @@ namespace UnityEngine {
 			else Call(b, "Awake");
 		}
 
-		// runs to the next yield; a WWW resumes once it is done, null the next frame
+		// runs to the next yield; it goes on in a later frame, after a WWW once it is done
 		internal static void Step (MonoBehaviour owner, IEnumerator routine) {
 			try {
 				if (routine.MoveNext()) routines.Add((owner, routine, frame));
@@ -138,6 +138,8 @@ namespace UnityEngine {
 				Report(e);
 			}
 		}
+
+		internal static void Stop (MonoBehaviour owner) => routines.RemoveAll(r => r.owner == owner);
 
 		internal static void Record (string kind, Rect rect, string text, GUIStyle style) =>
 			gui.Add(new GUICall { kind = kind, rect = rect, text = text, color = style == null ? Color.white : style.normal.textColor });

@@ -53,6 +53,7 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour {
 		public void StartCoroutine (IEnumerator routine) => Host.Step(this, routine);
+		public void StopAllCoroutines () => Host.Stop(this);
 		public static void print (object message) => Console.WriteLine(message);
 	}
 

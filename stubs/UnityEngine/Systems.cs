@@ -64,11 +64,13 @@ namespace UnityEngine {
 	public class WWW {
 		static readonly HttpClient http = new HttpClient();
 		internal static Dictionary<string, Task<byte[]>> cache = new Dictionary<string, Task<byte[]>>();
+		readonly string url;
 		readonly Task<byte[]> load;
 		AssetBundle bundle;
 
 		// with WWW_ROOT set, http(s)://HOST/PATH is read from $WWW_ROOT/HOST/PATH
 		public WWW (string url) {
+			this.url = url;
 			string root = Environment.GetEnvironmentVariable("WWW_ROOT");
 			try {
 				Uri uri = new Uri(url);
@@ -78,25 +80,32 @@ namespace UnityEngine {
 			}
 		}
 
-		WWW (Task<byte[]> load) { this.load = load; }
+		WWW (string url, Task<byte[]> load) { this.url = url; this.load = load; }
 
 		// the same url and version come from the cache
 		public static WWW LoadFromCacheOrDownload (string url, int version) {
 			string key = version + " " + url;
 			if (!cache.TryGetValue(key, out Task<byte[]> load) || load.IsFaulted) cache[key] = load = new WWW(url).load;
-			return new WWW(load);
+			return new WWW(url, load);
 		}
 
 		public bool isDone => load.IsCompleted;
 		public string error => load.IsFaulted ? load.Exception.InnerException.Message : null;
-		public AssetBundle assetBundle => bundle ?? (bundle = isDone && error == null ? new AssetBundle(load.Result) : null);
+		// none while the same bundle is still loaded
+		public AssetBundle assetBundle => bundle ?? (bundle = isDone && error == null && !AssetBundle.loaded.Contains(url) ? new AssetBundle(load.Result, url) : null);
+		// the downloaded data is left to the garbage collector
+		public void Dispose () {}
 	}
 
-	// one asset a line: NAME CHILD…, each child carrying an Animation
+	// one asset a line: NAME CHILD…, each child carrying an Animation; the first is the main asset
 	public class AssetBundle : Object {
+		internal static HashSet<string> loaded = new HashSet<string>();
 		readonly List<GameObject> assets = new List<GameObject>();
+		readonly string url;
 
-		internal AssetBundle (byte[] data) {
+		internal AssetBundle (byte[] data, string url) {
+			this.url = url;
+			loaded.Add(url);
 			foreach (string line in System.Text.Encoding.UTF8.GetString(data).Split('\n')) {
 				string[] names = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 				if (names.Length > 0) assets.Add(Host.Asset(names[0], names[1..]));
@@ -104,8 +113,13 @@ namespace UnityEngine {
 		}
 
 		public Object Load (string name) => assets.Find(a => a.name == name);
-		public Object mainAsset => assets.Count > 0 ? assets[0].transform : null;
+		// a prefab, as bundles are built
+		public Object mainAsset => assets.Count > 0 ? assets[0] : null;
 		// the objects made from it stay
-		public void Unload (bool unloadAllLoadedObjects) => assets.Clear();
+		public void Unload (bool unloadAllLoadedObjects) {
+			if (!destroyed) loaded.Remove(url);
+			destroyed = true;
+			assets.Clear();
+		}
 	}
 }
