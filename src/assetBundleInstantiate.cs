@@ -54,9 +54,7 @@ public class assetBundleInstantiate : MonoBehaviour
 			}
 				
 			//instantiate after load completes
-			GameObject theObject = null;
-			string prefabName = null;
-			theObject = GameObject.Instantiate(www.assetBundle.Load("Shark_Prefab")) as GameObject;
+			GameObject theObject = GameObject.Instantiate(www.assetBundle.Load("Shark_Prefab")) as GameObject;
 			//unload bundle after object is destroyed
 			currentBundle = www.assetBundle;
 			 
@@ -111,8 +109,7 @@ public class assetBundleInstantiate : MonoBehaviour
 			}
 			
 			//instantiate after load completes
-			GameObject theObject = null;
-			theObject = GameObject.Instantiate(www.assetBundle.Load("Buoy_Prefab"), new Vector3(0, .1f, 0), Quaternion.identity) as GameObject;
+			GameObject theObject = GameObject.Instantiate(www.assetBundle.Load("Buoy_Prefab"), new Vector3(0, .1f, 0), Quaternion.identity) as GameObject;
 			//unload bundle after object is destroyed
 			currentBundle = www.assetBundle;
 			 
@@ -193,8 +190,7 @@ public class assetBundleInstantiate : MonoBehaviour
 			}
 				
 			//instantiate after load completes
-			GameObject theObject = null;
-			theObject = GameObject.Instantiate(www.assetBundle.Load("WaveGlider_Prefab")) as GameObject;
+			GameObject theObject = GameObject.Instantiate(www.assetBundle.Load("WaveGlider_Prefab")) as GameObject;
 			//unload bundle after object is destroyed
 			currentBundle = www.assetBundle;
 			theObject.transform.localScale = new Vector3(4,4,4);

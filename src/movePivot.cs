@@ -11,9 +11,8 @@ public class movePivot : MonoBehaviour {
 
 	void Update () {
 		//keep transforming pivot position
-		float interp = Time.deltaTime;
 		// Moves deltaTime*lerpSpeed of the remaining distance each frame, for example about 17% at
 		// 60 fps with speed 10, easing in; Lerp clamps this at 1, which snaps.
-		transform.position = Vector3.Lerp(transform.position,targetPos,interp*lerpSpeed);
+		transform.position = Vector3.Lerp(transform.position,targetPos,Time.deltaTime*lerpSpeed);
 	}
 }
