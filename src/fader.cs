@@ -6,7 +6,7 @@ public class fader : MonoBehaviour {
 	void Awake () {
 		// Starts opaque black, and Update takes deltaTime off alpha, so it fades out in about one
 		// second.
-		renderer.material.color = new Color (0,0,0,1);
+		renderer.material.color = Color.black;
 	}
 	
 	// Update is called once per frame

@@ -22,7 +22,7 @@ public class rotatePivotRigid : MonoBehaviour {
 	void Awake () {
 		//the heading the pivot faces at start
 		Vector3 forward = transform.rotation * new Vector3(0,0,1);
-		startTurn = (float)(System.Math.Atan2(forward.x, forward.z) * 180 / System.Math.PI);
+		startTurn = Mathf.Atan2(forward.x, forward.z) * Mathf.Rad2Deg;
 	}
 
 	//no tilt, facing its start

@@ -50,7 +50,7 @@ namespace UnityEngine {
 		internal static Quaternion LookRotation (Vector3 d) {
 			float length = MathF.Sqrt(d.x*d.x + d.y*d.y + d.z*d.z);
 			if (length == 0) return identity;
-			return Euler(-MathF.Asin(d.y / length) * 180 / MathF.PI, MathF.Atan2(d.x, d.z) * 180 / MathF.PI, 0);
+			return Euler(-MathF.Asin(d.y / length) * Mathf.Rad2Deg, Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg, 0);
 		}
 		public override string ToString () => $"({x:F2}, {y:F2}, {z:F2}, {w:F2})";
 	}
@@ -58,6 +58,8 @@ namespace UnityEngine {
 	public static class Mathf {
 		public static float Sin (float f) => MathF.Sin(f);
 		public static float Cos (float f) => MathF.Cos(f);
+		public static float Atan2 (float y, float x) => MathF.Atan2(y, x);
+		public const float Rad2Deg = 180 / MathF.PI;
 		public static float Clamp (float value, float min, float max) => value < min ? min : value > max ? max : value;
 		public static float Lerp (float a, float b, float t) => a + (b - a) * Clamp(t, 0, 1);
 	}
