@@ -66,7 +66,7 @@ public class assetBundleInstantiate : MonoBehaviour
 			
 			//set the animation for bite.. So it will play both animations
 			theObject.AddComponent(typeof(sharkAnimation));
-			((sharkAnimation)theObject.GetComponent(typeof(sharkAnimation))).setBiteAnim(biteAnm);
+			theObject.GetComponent<sharkAnimation>().setBiteAnim(biteAnm);
 			
 			theObject.transform.parent = gameObject.transform;
 			currentSharkObj = theObject.transform;
@@ -87,7 +87,7 @@ public class assetBundleInstantiate : MonoBehaviour
 			
 			if(oldType!="shark"){
 			
-			((rotatePivot)pivot.GetComponent(typeof(rotatePivot))).resetRotation();
+			pivot.GetComponent<rotatePivot>().resetRotation();
 			}
 		}
 	}
@@ -143,7 +143,7 @@ public class assetBundleInstantiate : MonoBehaviour
 			
 			cam.localPosition = new Vector3(0,.1f,-10);
 				
-			((rotatePivotRigid)pivot.GetComponent(typeof(rotatePivotRigid))).resetRotation();
+			pivot.GetComponent<rotatePivotRigid>().resetRotation();
 		}
 		
 	
@@ -218,7 +218,7 @@ public class assetBundleInstantiate : MonoBehaviour
 			
 			cam.localPosition = new Vector3(0,.1f,-10);
 				
-			((rotatePivotRigid)pivot.GetComponent(typeof(rotatePivotRigid))).resetRotation();
+			pivot.GetComponent<rotatePivotRigid>().resetRotation();
 		}
 	}
 	

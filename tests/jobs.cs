@@ -42,7 +42,7 @@ public class jobs {
 		Assert.True(Math.Abs(dot) > 0.9999f, $"{actual} is not {expected}");
 	}
 
-	static float distance (Vector3 a, Vector3 b) => (float)Math.Sqrt((a.x-b.x)*(a.x-b.x) + (a.y-b.y)*(a.y-b.y) + (a.z-b.z)*(a.z-b.z));
+	static float distance (Vector3 a, Vector3 b) => MathF.Sqrt((a.x-b.x)*(a.x-b.x) + (a.y-b.y)*(a.y-b.y) + (a.z-b.z)*(a.z-b.z));
 
 	[Fact]
 	public void bundle_viewer_shows_sharks_the_buoy_and_its_messages () {

@@ -36,7 +36,6 @@ namespace UnityEngine {
 		public GameObject gameObject { get; internal set; }
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public Transform transform => gameObject.transform;
-		public Component GetComponent (Type type) => gameObject.GetComponent(type);
 		public T GetComponent<T> () where T : Component => gameObject.GetComponent<T>();
 		public Component[] GetComponentsInChildren (Type type) => gameObject.GetComponentsInChildren(type);
 		public Camera camera => GetComponent<Camera>();
